@@ -119,8 +119,8 @@ public class AudioController : MonoBehaviour
     }
 
     public void ResumeMusic() {
-        // With no saved music volume this reads 0, and the fade-in is skipped.
-        if(PlayerPrefs.GetFloat("VolumeMusic") > 0f)
+        // No fade-in when the music volume is set to 0; a player who never saved one has 1.
+        if(PlayerPrefs.GetFloat("VolumeMusic", 1.0f) > 0f)
             StartCoroutine(ResumeMusicCo());
     }
     IEnumerator ResumeMusicCo() {
