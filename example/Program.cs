@@ -54,12 +54,14 @@ public static class Program
                 break;
             case "tap":
                 Button button = Find(words[1])?.GetComponent<Button>();
-                if (button == null || !button.interactable)
+                if (button != null && !button.interactable)
                 {
-                    Console.WriteLine(words[1] + " can't be tapped");
-                    break;
+                    Console.WriteLine(words[1] + " is locked");
                 }
-                button.onClick.Invoke();
+                else
+                {
+                    button?.onClick.Invoke();
+                }
                 break;
             case "set":
                 Slider slider = Find(words[1])?.GetComponent<Slider>();
@@ -88,10 +90,14 @@ public static class Program
     /// <summary>What a button wired in the scene does: calls a public method of the object's script.</summary>
     static void CallMethod(string[] words)
     {
-        GameObject target = words.Length > 1 ? Find(words[0]) : null;
+        if (words.Length < 2)
+        {
+            Console.WriteLine("Unknown command: " + words[0]);
+            return;
+        }
+        GameObject target = Find(words[0]);
         if (target == null)
         {
-            Console.WriteLine("Unknown command: " + string.Join(" ", words));
             return;
         }
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())

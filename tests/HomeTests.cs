@@ -45,6 +45,8 @@ public class HomeTests
         Assert.Equal((0.4f, 0.6f, 1.5f), (audio.music.volume, audio.sound.volume, PlayerPrefs.GetFloat("Sensitive")));
         Assert.True(audio.sound.mute);
         Assert.Equal(1, Int("Mute"));
+        Run("HomeController ShowOption", "set Music 0.2", "HomeController ChangeVolume");
+        Assert.Equal(0.2f, audio.music.volume);
     }
 
     [Fact]
@@ -54,7 +56,7 @@ public class HomeTests
         Run("HomeController PlayClick");
         LevelButton first = Obj("Level1").GetComponent<LevelButton>();
         Assert.Equal((true, true, false), (first.star1.gameObject.activeSelf, first.star2.gameObject.activeSelf, first.star3.gameObject.activeSelf));
-        Assert.Contains("can't be tapped", Run("tap Level3"));
+        Assert.Contains("Level3 is locked", Run("tap Level3"));
         Run("tap Level2");
         Assert.True(Find<LoadingScreen>().loadingScreen.activeSelf);
         Run("wait 1.5");

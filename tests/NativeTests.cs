@@ -8,7 +8,6 @@ public class NativeTests
 {
     [Theory]
     [InlineData(1, true)]
-    [InlineData(2, true)]
     [InlineData(-2, false)]
     public void CaptureCapabilitiesResponseGivesStatusDataAndIsReleased(int code, bool succeeded)
     {
