@@ -12,7 +12,7 @@ public class ScrollSnapRect : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        SetPage(_currentPage);
+        ShowPage();
     }
 
     public void NextScreen()
@@ -37,12 +37,17 @@ public class ScrollSnapRect : MonoBehaviour
     void SetPage(int page)
     {
         _currentPage = page;
+        ShowPage();
+        FindObjectOfType<ShopCharManager>().SetStateBuy(page);
+    }
+
+    void ShowPage()
+    {
         int i = 0;
         foreach (Transform child in transform)
         {
-            child.gameObject.SetActive(i == page);
+            child.gameObject.SetActive(i == _currentPage);
             i++;
         }
-        FindObjectOfType<ShopCharManager>().SetStateBuy(page);
     }
 }

@@ -44,7 +44,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Console.WriteLine("Banner " + adUnitId + " shown");
+            Show();
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 

@@ -149,8 +149,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag => gameObject.tag;
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
