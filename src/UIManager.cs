@@ -276,9 +276,8 @@ public class UIManager : MonoBehaviour {
     IEnumerator AddCoinAnim(int coinAdd)
     {
         int tmp = coinAdd;
-        // Loops while coinAdd >= 0, so it adds coinAdd + 1 coins: a bonus of 23 adds 24, and a
-        // negative bonus adds none.
-        while(coinAdd >= 0)
+        // Adds exactly coinAdd coins: a bonus of 23 adds 23, and a bonus of 0 or less adds none.
+        while(coinAdd > 0)
         {
             AudioController.Instance.CoinPickup();
             coin++;

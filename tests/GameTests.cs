@@ -93,8 +93,8 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(4, 0, 3, 3 + 36)]
-    [InlineData(4, 6, 2, 3 + 2)]
+    [InlineData(4, 0, 3, 3 + 35)]
+    [InlineData(4, 6, 2, 3 + 1)]
     [InlineData(4, 21, 1, 3)]
     [InlineData(30, 0, 3, 3)]
     public void ReachingTheTargetWithEveryCoinWinsStarsByDeaths(int level, int deaths, int stars, int coins)
