@@ -133,17 +133,26 @@ public static class Program
         Input.SetMouse(false, new Vector3(x2, y2));
     }
 
-    /// <summary>Prints each active object's text, slider, button, fill, sounds and particles.</summary>
+    /// <summary>
+    /// Prints each active object with its text, slider, button, fill, sounds and particles, then
+    /// where it is, its turn and its size where they aren't the default.
+    /// </summary>
     static void Show()
     {
-        foreach (GameObject go in Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
         {
-            string state = string.Join("  ", go.GetComponents<Component>().Select(Describe).Where(s => s != null));
-            if (state.Length > 0)
-            {
-                Console.WriteLine((go.transform.parent != null ? go.transform.parent.name + "/" : "") + go.name + ": " + state);
-            }
+            string at = "(" + Number(t.position.x) + ", " + Number(t.position.y) + ")";
+            string angle = Number(t.eulerAngles.z), scale = Number(t.localScale.x);
+            string[] place = { at != "(0, 0)" ? "at " + at : null, angle != "0" ? "angle " + angle : null, scale != "1" ? "scale " + scale : null };
+            string state = string.Join("  ", t.gameObject.GetComponents<Component>().Select(Describe).Concat(place).Where(s => s != null));
+            Console.WriteLine((t.parent != null ? t.parent.name + "/" : "") + t.name + (state.Length > 0 ? ": " + state : ""));
         }
+    }
+
+    /// <summary>At most two decimals, in the invariant culture, and no "-0".</summary>
+    static string Number(float value)
+    {
+        return (MathF.Round(value, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     static string Describe(Component component)
@@ -153,13 +162,13 @@ public static class Program
             case Text text:
                 return "\"" + text.text + "\"";
             case Slider slider:
-                return "slider " + slider.value.ToString(CultureInfo.InvariantCulture);
+                return "slider " + Number(slider.value);
             case Button button:
                 return button.interactable ? "button" : "button (locked)";
             case Image image:
                 return "image" + (image.fillAmount < 1f ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "");
             case AudioSource source:
-                return (source.isPlaying ? "playing " + source.clip?.name : "") + (source.lastOneShot != null ? " last sound " + source.lastOneShot.name : "") + (source.mute ? " (muted)" : "");
+                return (source.isPlaying ? "playing " + source.clip?.name + " " : "") + (source.lastOneShot != null ? "last sound " + source.lastOneShot.name + " " : "") + "volume " + Number(source.volume) + (source.mute ? " (muted)" : "");
             case ParticleSystem particles:
                 return particles.isPlaying ? "particles" : null;
             default:

@@ -37,7 +37,10 @@ public static class Scenes
         LevelManager levels = Add<LevelManager>("LevelManager");
         levels.buttonLevelList = Enumerable.Range(1, 30).Select(i => LevelButton(i, home.levelMenu.transform)).ToArray();
 
-        LoadingScreen loading = Fill(Add<LoadingScreen>("LoadingScreen"));
+        LoadingScreen loading = Add<LoadingScreen>("LoadingScreen");
+        loading.loadingScreen = Make("LoadingScreen", loading.transform);
+        loading.loadingText = Add<Text>("LoadingText", loading.loadingScreen.transform);
+        loading.progressing = Add<Image>("Progressing", loading.loadingScreen.transform);
         Hide(loading.loadingScreen);
     }
 
@@ -104,7 +107,9 @@ public static class Scenes
 
     /// <summary>
     /// One layout for every level: the spawn point, three coins in a row, a checkpoint and the
-    /// Target, an enemy going to and fro above them and a rotating bar below.
+    /// Target, an enemy above them going to and fro (on even levels round a third point) and a bar
+    /// below turning normally, swinging, stepping or reversing as the level number mod 4 is 1, 2,
+    /// 3 or 0.
     /// </summary>
     static GameObject Level(int number)
     {
@@ -117,10 +122,16 @@ public static class Scenes
         Place<Checkpoint>("Checkpoint", level, new Vector3(2f, 0f), true);
         Place<Checkpoint>("Target", level, new Vector3(5f, 0f), true);
         EnemyMoving enemy = Place<EnemyMoving>("Enemy", level, new Vector3(0f, 3f), false);
-        enemy.listPoint = new[] { new Vector3(3f, 3f), new Vector3(0f, 3f) }.Select((p, i) => Point("EnemyPoint" + i, level, p)).ToArray();
+        enemy.infinity = number % 2 == 0;
+        Vector3[] points = { new Vector3(3f, 3f), new Vector3(0f, 3f), new Vector3(1.5f, 4.5f) };
+        enemy.listPoint = points.Take(enemy.infinity ? 3 : 2).Select((p, i) => Point("EnemyPoint" + i, level, p)).ToArray();
         RotateObject bar = Add<RotateObject>("Bar", level.transform);
         bar.transform.localPosition = new Vector3(0f, -3f);
         bar.speed = 90f;
+        bar.isSpecialMode = number % 4 == 2;
+        bar.directionSpecial = 1f;
+        bar.isDelayMode = number % 4 == 3;
+        bar.isResever = number % 4 == 0;
         level.SetActive(false);
         return level;
     }

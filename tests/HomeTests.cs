@@ -77,7 +77,7 @@ public class HomeTests
     public void LoadingScreenAnimatesDotsAndProgressWhileTheSceneLoads()
     {
         Home();
-        Image progress = Obj("Progressing").GetComponent<Image>();
+        Image progress = Find<LoadingScreen>().progressing;
         Run("LoadingScreen LoadLevel Game", "wait 0.55");
         Assert.Equal("LOADING..", Text("LoadingText"));
         Assert.NotNull(Find<HomeController>());
