@@ -161,6 +161,8 @@ public class AdsManager : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         print("HandleInterstitialClosed event received");
+        // ShowInterstitial requests a fresh ad in its place, so the closed one is released here.
+        ((InterstitialAd)sender).Destroy();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

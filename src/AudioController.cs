@@ -125,10 +125,10 @@ public class AudioController : MonoBehaviour
     }
     IEnumerator ResumeMusicCo() {
         music.Play();
-        // 100 steps of 0.01 raise volume by up to 1.0 over roughly one second.
+        // 100 steps of 0.01 raise volume up to the saved music volume over roughly one second.
         for (int i = 0; i < 100; i++)
         {
-            music.volume += 0.01f;
+            music.volume = Mathf.Min(music.volume + 0.01f, volumeMusic);
             yield return new WaitForSeconds(0.01f);
         }
     }

@@ -40,7 +40,7 @@ public class EnemyMoving : MonoBehaviour
                         direction = -1;
                     }
                     startTime = Time.time;
-                    indexPoint += direction;
+                    indexPoint = Mathf.Clamp(indexPoint + direction, 0, listPoint.Length - 1);
                     startPoint = endPoint;
                     endPoint = listPoint[indexPoint].position;
                 }else{

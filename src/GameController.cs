@@ -25,6 +25,7 @@ public class GameController : MonoBehaviour
     private int currentPlayer;
     private int turnShowAds;
     public bool isDead;
+    private bool isHudShifted;
 
     public GameObject[] listPlayer;
     [HideInInspector] public float sensitive;
@@ -114,10 +115,10 @@ public class GameController : MonoBehaviour
                 listLevel[currentLevel - 1].transform.localScale += new Vector3(0.2f, 0.2f, 0.2f);
             }
         }
-        if (ratio < 0.7f)
+        if (ratio < 0.7f && !isHudShifted)
         {
-            // Also additive, so each LoadLevel call (including via NextLevel) pushes the HUD
-            // further right.
+            // Additive, so it runs once per scene; NextLevel's LoadLevel leaves the HUD in place.
+            isHudShifted = true;
             UIManager.instance.levelText.transform.position = UIManager.instance.levelText.transform.position + new Vector3(1.5f, 0f, 0f);
             UIManager.instance.lifePanel.transform.position = UIManager.instance.lifePanel.transform.position + new Vector3(0.5f, 0f, 0f);
             UIManager.instance.starPanel.transform.position = UIManager.instance.starPanel.transform.position + new Vector3(1f, 0f, 0f);

@@ -56,6 +56,9 @@ public class TimeCountdown : MonoBehaviour
         // isCountDown keeps a second countdown chain from starting while one is already running.
         if (!isCountDown && life == 0)
         {
+            // Resumes the time left at the last quit, or the 3:00 that a game over saves.
+            minute = PlayerPrefs.GetFloat("Minute", minute);
+            second = PlayerPrefs.GetFloat("Second", second);
             StartCoroutine(CountDown());
         }
     }

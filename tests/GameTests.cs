@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -31,6 +32,8 @@ public class GameTests
         Assert.Equal(scale, Obj("Level1").transform.localScale.x, 4);
         Assert.Equal(shift, Obj("LevelText").transform.position.x - Obj("UIManager").transform.position.x, 4);
         Assert.Equal(new Vector3(-6f * scale, 0f), PlayerAt);
+        Run("GameController NextLevel");
+        Assert.Equal(shift, Obj("LevelText").transform.position.x - Obj("UIManager").transform.position.x, 4);
     }
 
     [Fact]
@@ -169,19 +172,20 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(false, 0f)]
-    [InlineData(true, 3f)]
-    public void EnemiesGoToAndFroOrRoundAndRound(bool loop, float x)
+    [InlineData(false, 3, 0f, 3f)]
+    [InlineData(true, 3, 3f, 3f)]
+    [InlineData(false, 1, 3f, 5f)]
+    public void EnemiesGoToAndFroOrRoundAndRound(bool loop, int points, float x, float y)
     {
         Game(4);
         EnemyMoving enemy = Find<EnemyMoving>();
         Transform far = new GameObject("Far").transform;
         far.position = new Vector3(3f, 5f);
-        enemy.listPoint = new[] { enemy.listPoint[0], enemy.listPoint[1], far };
+        enemy.listPoint = new[] { enemy.listPoint[0], enemy.listPoint[1], far }.Skip(3 - points).ToArray();
         enemy.infinity = loop;
-        Run("wait 6");
+        Assert.DoesNotContain("Exception", Run("wait 6"));
         Assert.Equal(x, enemy.transform.position.x, 0.3f);
-        Assert.Equal(3f, enemy.transform.position.y, 0.3f);
+        Assert.Equal(y, enemy.transform.position.y, 0.3f);
     }
 
     [Theory]
@@ -203,10 +207,12 @@ public class GameTests
         Assert.Equal(angle, bar.transform.eulerAngles.z, 0.01f);
     }
 
-    [Fact]
-    public void MusicFadesOutOnAWinAndComesBackOnNext()
+    [Theory]
+    [InlineData(null, 1f)]
+    [InlineData(0.4f, 0.4f)]
+    public void MusicFadesOutOnAWinAndComesBackOnNext(float? saved, float volume)
     {
-        Game(4);
+        Game(4, saved == null ? new (string, object)[0] : new (string, object)[] { ("VolumeMusic", saved.Value) });
         AudioSource music = AudioController.Instance.music;
         Touch("Coin1");
         Touch("Coin2");
@@ -216,7 +222,7 @@ public class GameTests
         Assert.False(music.isPlaying);
         Run("GameController NextLevel", "wait 2");
         Assert.True(music.isPlaying);
-        Assert.Equal(1f, music.volume);
+        Assert.Equal(volume, music.volume, 4);
     }
 
     [Fact]

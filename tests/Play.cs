@@ -40,9 +40,10 @@ static class Play
 
     public static string Output(Action action)
     {
-        TextWriter console = Console.Out;
+        TextWriter console = Console.Out, errors = Console.Error;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         try
         {
             action();
@@ -50,6 +51,7 @@ static class Play
         finally
         {
             Console.SetOut(console);
+            Console.SetError(errors);
         }
         return output.ToString();
     }

@@ -78,5 +78,7 @@ namespace UnityEngine
         /// <summary>Halves round to the even number.</summary>
         public static float Round(float f) => (float)Math.Round(f);
         public static int Abs(int value) => Math.Abs(value);
+        public static float Min(float a, float b) => Math.Min(a, b);
+        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
     }
 }
