@@ -42,7 +42,7 @@ public class LevelManager : MonoBehaviour
         for (int i = 0; i < buttonLevelList.Length; i++)
         {
             LevelButton levelButton = buttonLevelList[i].GetComponent<LevelButton>();
-            levelButton.levelText.text = "" +levelList[i].levelText;
+            levelButton.levelText.text = levelList[i].levelText;
             if (PlayerPrefs.GetInt("Level"+ levelList[i].levelText) == 1)
             {
                 levelButton.GetComponent<Button>().interactable = true;

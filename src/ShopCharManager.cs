@@ -50,7 +50,7 @@ public class ShopCharManager : MonoBehaviour {
             CharacterInf cInf = charInfList [i].GetComponent<CharacterInf>();
             cInf.nameText.text = charList [i].nameText;
             cInf.coinText.text = "" + charList [i].coin;
-            if (PlayerPrefs.GetInt (cInf.nameText.text.ToString ()) == 1) {
+            if (PlayerPrefs.GetInt (cInf.nameText.text) == 1) {
                 cInf.charLock.gameObject.SetActive (false);
                 cInf.charUnlock.gameObject.SetActive (true);
             } else {

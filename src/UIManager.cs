@@ -391,7 +391,7 @@ public class UIManager : MonoBehaviour {
     {
         Vector3 originScale = obj.transform.localScale;
         float tmp = 0.02f;
-        if (obj.gameObject.name.Contains("Star"))
+        if (obj.name.Contains("Star"))
         {
             tmp += 0.02f;
         }
@@ -411,7 +411,7 @@ public class UIManager : MonoBehaviour {
     public void ChangeVolume()
     {
         // Only music volume is saved here; sound and sensitivity wait for SettingDone.
-        PlayerPrefs.SetFloat("VolumeMusic", music.value); ;
+        PlayerPrefs.SetFloat("VolumeMusic", music.value);
         AudioController.Instance.SetVolume();
     }
     public void InfinityLife()
