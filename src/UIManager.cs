@@ -239,9 +239,8 @@ public class UIManager : MonoBehaviour {
 
     /// <summary>
     /// Reveals stars one by one, 1 s apart. The continue button appears only after the last one.
-    /// The parameter hides the star field.
     /// </summary>
-    IEnumerator ShowStar(int star)
+    IEnumerator ShowStar(int starCount)
     {
         yield return new WaitForSeconds(1);
         star1.gameObject.SetActive(false);
@@ -253,7 +252,7 @@ public class UIManager : MonoBehaviour {
         StartCoroutine(ScaleObject(star1.gameObject));
         AudioController.Instance.Star1();
         yield return new WaitForSeconds(1);
-        if(star >= 2)
+        if(starCount >= 2)
         {
             star2.gameObject.SetActive(true);
             starParticle.transform.position = star2.transform.position;
@@ -261,7 +260,7 @@ public class UIManager : MonoBehaviour {
             StartCoroutine(ScaleObject(star2.gameObject));
             AudioController.Instance.Star2();
             yield return new WaitForSeconds(1);
-            if (star >= 3)
+            if (starCount >= 3)
             {
                 star3.gameObject.SetActive(true);
                 starParticle.transform.position = star3.transform.position;
@@ -275,7 +274,7 @@ public class UIManager : MonoBehaviour {
     }
     IEnumerator AddCoinAnim(int coinAdd)
     {
-        int tmp = coinAdd;
+        int coinTotal = coinAdd;
         // Adds exactly coinAdd coins: a bonus of 23 adds 23, and a bonus of 0 or less adds none.
         while(coinAdd > 0)
         {
@@ -283,7 +282,7 @@ public class UIManager : MonoBehaviour {
             coin++;
             coinAdd--;
             coinText.text = "" + coin;
-            coinBonusText.text = "" + (tmp - coinAdd);
+            coinBonusText.text = "" + (coinTotal - coinAdd);
             yield return new WaitForSeconds(0.02f);
         }
         PlayerPrefs.SetInt("Coin", coin);
@@ -384,27 +383,27 @@ public class UIManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Grows by tmp five times, then shrinks by tmp five times, ending at the start scale. Objects
+    /// Grows by step five times, then shrinks by step five times, ending at the start scale. Objects
     /// named with "Star" pulse twice as far (0.04 per step).
     /// </summary>
     IEnumerator ScaleObject(GameObject obj)
     {
         Vector3 originScale = obj.transform.localScale;
-        float tmp = 0.02f;
+        float step = 0.02f;
         if (obj.name.Contains("Star"))
         {
-            tmp += 0.02f;
+            step += 0.02f;
         }
         for (int i = 0; i < 5; i++)
         {
             yield return new WaitForSeconds(0.01f);
-            obj.transform.localScale = originScale + new Vector3(tmp, tmp, tmp);
+            obj.transform.localScale = originScale + new Vector3(step, step, step);
             originScale = obj.transform.localScale;
         }
         for (int i = 0; i < 5; i++)
         {
             yield return new WaitForSeconds(0.01f);
-            obj.transform.localScale = originScale + new Vector3(-tmp, -tmp, -tmp);
+            obj.transform.localScale = originScale + new Vector3(-step, -step, -step);
             originScale = obj.transform.localScale;
         }
     }
