@@ -12,7 +12,7 @@ public class RotateObject : MonoBehaviour
     public bool isDelayMode;
     public bool isResever;
     float timeDelay = 1f;
-    int directionReserve = 1;
+    int directionReverse = 1;
     // Start is called before the first frame update
     void Start()
     {
@@ -55,19 +55,19 @@ public class RotateObject : MonoBehaviour
             }
         }
         if(isResever){
-            transform.eulerAngles -= new Vector3(0, 0, 2 * directionReserve);
+            transform.eulerAngles -= new Vector3(0, 0, 2 * directionReverse);
             transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Round(transform.eulerAngles.z));
             // z reads back in the 0–360 range, so the object turns a full revolution one way,
             // flips at 0, then turns a full revolution back.
             if(transform.eulerAngles.z % 360 == 0){
-                directionReserve *= -1;
+                directionReverse *= -1;
             }
         }
     }
     /// <summary>
     /// Turns 360 degrees in 180 steps of 2, waits 0.1 s, then restarts in the opposite direction.
     /// </summary>
-    IEnumerator ReserveMode(int directionT){
+    IEnumerator ReverseMode(int directionT){
         for (int i = 0; i < 180; i++)
         {
             transform.eulerAngles -= new Vector3(0, 0, 2 * directionT);
@@ -75,6 +75,6 @@ public class RotateObject : MonoBehaviour
         }
         yield return new WaitForSeconds(0.1f);
         directionT *= -1;
-        StartCoroutine(ReserveMode(directionT));
+        StartCoroutine(ReverseMode(directionT));
     }
 }
