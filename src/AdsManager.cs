@@ -61,7 +61,7 @@ public class AdsManager : MonoBehaviour
     {
         bannerView.Show();
     }
-    #region region
+    #region Requests
     private AdRequest CreateAdRequest()
     {
         return new AdRequest.Builder().Build();
